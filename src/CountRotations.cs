@@ -15,13 +15,9 @@ public class CountRotations : MonoBehaviour {
 	private Vector3 lastPointY; //Y axis
 	private Vector3 lastPointZ; //Z axis
 	
-	/// <summary>
-	/// Built from the Y total over 180, so one full Y turn counts as 2 here; the X total is never
-	/// read.
-	/// </summary>
 	public int nrOfRotationsX {
 		get {			
-			return (int)totalRotationY / 180;	
+			return (int)totalRotationX / 360;	
 		}
 	}
 	
@@ -42,7 +38,7 @@ public class CountRotations : MonoBehaviour {
 	/// totals.
 	/// </summary>
 	public void Init(){
-		lastPointX = obj.TransformDirection(Vector3.left);
+		lastPointX = obj.TransformDirection(Vector3.forward);
 		lastPointY = obj.TransformDirection(Vector3.forward);
 		lastPointZ = obj.TransformDirection(Vector3.up);
 		// Each direction is flattened onto the plane of its axis so only rotation about that axis
@@ -56,7 +52,7 @@ public class CountRotations : MonoBehaviour {
 	}
 	void Update () {
 		if (obj != null) {
-			Vector3 currentPointX = obj.TransformDirection(Vector3.left);
+			Vector3 currentPointX = obj.TransformDirection(Vector3.forward);
 			currentPointX.x = 0; // Removes the angle that is share by cars going left anf right 
 			float rotateAmmountX = Vector3.Angle(lastPointX, currentPointX);
 			// Vector3.Angle is unsigned (0 to 180), so the cross product supplies the sign;

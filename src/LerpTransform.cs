@@ -25,10 +25,9 @@ public class LerpTransform : MonoBehaviour {
 		}
 
 		if(lerp){
-			// The factor is LerpSpeed times the frame time, not a growing time value, so the
-			// position stays near StartPosition; with speed 2 at 60 fps it sits about 3% of the
-			// way.
-			transform.position = Vector3.Lerp(StartPosition , EndPosition,LerpSpeed*Time.deltaTime); 
+			// Each frame moves a share of the remaining way, LerpSpeed times the frame time, so the
+			// object travels to EndPosition.
+			transform.position = Vector3.Lerp(transform.position , EndPosition,LerpSpeed*Time.deltaTime); 
 		}
 
 	}

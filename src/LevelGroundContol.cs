@@ -91,12 +91,10 @@ public class LevelGroundContol : MonoBehaviour
 		}
 		
 		if(Type == TypeEnum.Grass){
-			// The holder itself is in the list, so a prefab also spawns at the holder's position
-			// while only children are destroyed.
+			// The holder itself is in the list; only its children are replaced by prefabs.
 			foreach(Transform child in TreeHolder.GetComponentsInChildren<Transform>()) {
-				Instantiate(TreePrefab, child.position, child.rotation);
-				
 				if(child != TreeHolder){
+					Instantiate(TreePrefab, child.position, child.rotation);
 					Destroy(child.gameObject);
 				}
 			}
@@ -118,17 +116,15 @@ public class LevelGroundContol : MonoBehaviour
 		
 		if(Type == TypeEnum.Dirt){
 			foreach(Transform child in TreeHolder.GetComponentsInChildren<Transform>()) {
-				Instantiate(RockPrefab, child.position, child.rotation);
-				
 				if(child != TreeHolder){
+					Instantiate(RockPrefab, child.position, child.rotation);
 					Destroy(child.gameObject);
 				}
 			}
 			
 			foreach(Transform child in PalmHolder.GetComponentsInChildren<Transform>()) {
-				Instantiate(SmallRockPrefab, child.position, child.rotation);
-				
 				if(child != PalmHolder){
+					Instantiate(SmallRockPrefab, child.position, child.rotation);
 					Destroy(child.gameObject);
 				}
 			}

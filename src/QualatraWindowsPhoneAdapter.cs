@@ -89,11 +89,6 @@ public class QualatraWindowsPhoneAdapter : MonoBehaviour
 			Debug.Log("KCWPHA - alignment: "+alignement);
 		}
 		
-		// Raised before the ids and size below are chosen, so a listener that reads them here sees
-		// the earlier field values.
-		if(displayAdsEvent!=null){
-			displayAdsEvent(this);
-		}
 		if(DebugOn){
 			Debug.Log("KCWPHA - start with windows banner - 1");
 		}
@@ -145,6 +140,10 @@ public class QualatraWindowsPhoneAdapter : MonoBehaviour
 		}
 		if(DebugOn){
 			Debug.Log("KCWPHA - start with windows banner - End Start()");
+		}
+		// Raised once the ids and size are chosen, so the native side shows the first banner with them.
+		if(displayAdsEvent!=null){
+			displayAdsEvent(this);
 		}
 	}
 	

@@ -273,8 +273,8 @@ public class StuntMain : MonoBehaviour {
     eins = Resources.Load("1") as AudioClip;
     los = Resources.Load("Go") as AudioClip;
 
-    // One less than the clip count, so shuffles cover indices 0 to Count - 2.
-    maxNumbers = SpeakerVoices.Count-1;
+    // Shuffles cover every speaker voice, indices 0 to Count - 1.
+    maxNumbers = SpeakerVoices.Count;
     uniqueNumbers = new List<int>();
     finishedList = new List<int>();
     CreateRandomVoiceArray();
@@ -402,7 +402,7 @@ public class StuntMain : MonoBehaviour {
     MonsterTruckCarContol.canControl = false;
     MiniCarContol.canControl = false;
     CurrentCountDown = CountDown;
-    AmbientAudio.clip = AmbientSounds[UnityEngine.Random.Range(0, AmbientSounds.Count - 1)];
+    AmbientAudio.clip = AmbientSounds[UnityEngine.Random.Range(0, AmbientSounds.Count)];
     AmbientAudio.Play();
 
     if (!Development)
@@ -1034,10 +1034,8 @@ public class StuntMain : MonoBehaviour {
     if (LevelStarted)
     {
 
-      // The combo window drains only while no stunt is in progress. Any frame with a running
-      // stunt, or with no open window, holds ComboMultiplier at 1. A stunt that ends inside
-      // another's window therefore usually scores x2, and scores higher only when several stunts
-      // end on the same frame.
+      // The combo window drains only while no stunt is in progress. Each stunt that ends inside
+      // the window raises ComboMultiplier by one; when the window runs out it falls back to 1.
       if (waitingcombo && !hasDriftet && !wasInAir && !HasHighSpeed)
       {
         if (combotimepast > 0)
@@ -1049,10 +1047,6 @@ public class StuntMain : MonoBehaviour {
           ComboMultiplier = 1;
           waitingcombo = false;
         }
-      }
-      else
-      {
-        ComboMultiplier = 1;
       }
       // This is the only place that restores normal time after PauseGame set it to 0, so it has to
       // stay inside the LevelStarted branch.
@@ -1417,10 +1411,9 @@ public class StuntMain : MonoBehaviour {
     TotalDrift.text = (TotalDriftTime).ToString("F2") + "sec. Drift";
     TotalSpeed.text = (TotalHighSpeedTime).ToString("F2") +"sec. Speed";
 
-    // Tiers: a score at or below SilverMustHave is bronze, one below GoldMustHave is silver,
-    // anything else is gold. A score exactly on the silver line stays bronze; one exactly on the
-    // gold line is gold.
-    if (Points <= SilverMustHave)
+    // Tiers: a score below SilverMustHave is bronze, one below GoldMustHave is silver, anything
+    // else is gold. A score exactly on a line earns that line's trophy.
+    if (Points < SilverMustHave)
     {
       // Stored as a string under "stars" plus the build index.
       PlayerPrefs.SetString("stars" + ThisLevelID.ToString(), "1");
