@@ -54,7 +54,7 @@ public class Program {
 		return prefab;
 	}
 
-	static List<T> Four<T>(Func<string, T> make) {
+	static List<T> Four<T>(Func<string, int, T> make) {
 		return new[] { "Sand", "Grass", "Dirt", "Ice" }.Select(make).ToList();
 	}
 
@@ -186,12 +186,12 @@ public class Program {
 		ground.TrackMaterial1 = new Material();
 		ground.TrackMaterial2 = new Material();
 		ground.TrackMaterial3 = new Material();
-		ground.SplatR = Four(n => Tex(n + "R"));
-		ground.SplatG = Four(n => Tex(n + "G"));
-		ground.SplatB = Four(n => Tex(n + "B"));
-		ground.TrackColor1 = Four(n => new Color(n.Length / 10f, 0, 0));
-		ground.TrackColor2 = Four(n => new Color(0, n.Length / 10f, 0));
-		ground.TrackColor3 = Four(n => new Color(0, 0, n.Length / 10f));
+		ground.SplatR = Four((n, i) => Tex(n + "R"));
+		ground.SplatG = Four((n, i) => Tex(n + "G"));
+		ground.SplatB = Four((n, i) => Tex(n + "B"));
+		ground.TrackColor1 = Four((n, i) => new Color(i / 4f, 0, 0));
+		ground.TrackColor2 = Four((n, i) => new Color(0, i / 4f, 0));
+		ground.TrackColor3 = Four((n, i) => new Color(0, 0, i / 4f));
 		ground.SkidMarkSand = Tex("SkidSand");
 		ground.SkidMarkGrass = Tex("SkidGrass");
 		ground.SkidMarkIce = Tex("SkidIce");
