@@ -151,7 +151,7 @@ public class Program {
 
 		main.SwitchEffect = Prefab("SwitchEffect");
 		main.SwitchEffect.AddComponent<FollowTarget>();
-		main.PointFeedBack = Prefab("TextFeedBack");
+		main.PointFeedBack = new GameObject("TextFeedBack");
 		main.PointFeedBack.AddComponent<FollowTarget>();
 		main.PointFeedBack.AddComponent<StuntTextFeedBack>().text = Add<Text>("Text", main.PointFeedBack.transform);
 		Engine.Asset(main.PointFeedBack);
