@@ -3,8 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Keeps the first instance in the static field and survives scene loads; later copies do not
-/// replace it.
+/// Keeps the first instance in the static field and survives scene loads; later copies destroy
+/// themselves.
 /// </summary>
 public class QualatraLevelLogs : MonoBehaviour
 {
@@ -13,6 +13,7 @@ public class QualatraLevelLogs : MonoBehaviour
 
 	void Awake(){
 		if (null != instance){
+			Destroy(gameObject);
 			return;
 		}
 		instance = this;
@@ -58,9 +59,10 @@ public class QualatraLevelLogs : MonoBehaviour
 				}
 			}
 			
-			// The response is only waited for and never read.
+			// The response is only waited for and never read; then the request is released.
 			var w = new WWW(myURL,form);
 			yield return w;
+			w.Dispose();
 		}
 	}
 }

@@ -182,6 +182,7 @@ public class QualatraWindowsPhoneAdapter : MonoBehaviour
 		if(DebugOn){
 			Debug.Log("KCWPHA - removing banner");
 		}
+		adOK = false;
 		error = false;
 		if(_bannerCreated) {
 			if(hideAdsEvent != null){
@@ -268,21 +269,19 @@ public class QualatraWindowsPhoneAdapter : MonoBehaviour
 				}
 			}
 			
-			// These key handlers call the delegates without a null check, unlike the touch
-			// handlers above.
 			if(Input.GetKey( KeyCode.A)){
 				Debug.Log("display ad"+count);
-				displayAdsEvent(this);
+				if(displayAdsEvent!=null){ displayAdsEvent(this); }
 			}
 			
 			if(Input.GetKey( KeyCode.Q)){
 				Debug.Log("hide ad"+count+hideAdsEvent);
-				hideAdsEvent(this);
+				if(hideAdsEvent!=null){ hideAdsEvent(this); }
 			}
 			
 			if(Input.GetKey( KeyCode.C)){
 				Debug.Log("create ad"+count);
-				setIdEvent(this);
+				if(setIdEvent!=null){ setIdEvent(this); }
 			}
 			
 			if(Input.GetKey( KeyCode.UpArrow)){

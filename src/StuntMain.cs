@@ -576,7 +576,7 @@ public class StuntMain : MonoBehaviour {
       {
         GameObject.Find("QualatraVideoAds").SendMessage("QualatraShowVideoAd", gameObject);
       }
-      LevelLogger.makeLog(ThisLevelID - 2, 1, "r");
+      if (LevelLogger != null) LevelLogger.makeLog(ThisLevelID - 2, 1, "r");
     }
   }
 
@@ -997,8 +997,8 @@ public class StuntMain : MonoBehaviour {
       {
         CountdownText.text = ((int)CurrentCountDown).ToString();
         // Each number plays only when the previous one is the current clip, so each plays once per
-        // countdown. The three starts only while no clip has been assigned to SpeakerVoice yet.
-        if ((int)CurrentCountDown == 3 && SpeakerVoice.clip == null)
+        // countdown. The three starts whenever it is not the current clip yet.
+        if ((int)CurrentCountDown == 3 && SpeakerVoice.clip != drei)
         {
           SpeakerVoice.clip = drei;
           SpeakerVoice.Play();
@@ -1328,7 +1328,7 @@ public class StuntMain : MonoBehaviour {
       currentCar.canControl = false;
       if (type == "time")
       {
-        LevelLogger.makeLog(ThisLevelID - 2, 1, "t");
+        if (LevelLogger != null) LevelLogger.makeLog(ThisLevelID - 2, 1, "t");
         // Only the first time-out in a scene offers a continue.
         if (UsedContinues < 1)
         {
@@ -1352,7 +1352,7 @@ public class StuntMain : MonoBehaviour {
         SpeakerVoice.Play();
         GameObject.Find("ContinueHolder").SetActive(false);
         GameFeedBack = "GAME OVER";
-        LevelLogger.makeLog(ThisLevelID - 2, 1, "g");
+        if (LevelLogger != null) LevelLogger.makeLog(ThisLevelID - 2, 1, "g");
       }
       GameText.text = GameFeedBack;
     }
@@ -1385,7 +1385,7 @@ public class StuntMain : MonoBehaviour {
     // continue offer.
     UsedContinues = 1;
     ContinueActive = false;
-    LevelLogger.makeLog(ThisLevelID - 2, 1, "c");
+    if (LevelLogger != null) LevelLogger.makeLog(ThisLevelID - 2, 1, "c");
   }
 
   private IEnumerator Counter(int count)
@@ -1420,7 +1420,7 @@ public class StuntMain : MonoBehaviour {
       BroncePokal.SetActive(true);
       SilverPokal.SetActive(false);
       GoldPokal.SetActive(false);
-      LevelLogger.makeLog(ThisLevelID - 2, 1, "1");
+      if (LevelLogger != null) LevelLogger.makeLog(ThisLevelID - 2, 1, "1");
     }
     else if (Points < GoldMustHave)
     {
@@ -1428,7 +1428,7 @@ public class StuntMain : MonoBehaviour {
       BroncePokal.SetActive(false);
       SilverPokal.SetActive(true);
       GoldPokal.SetActive(false);
-      LevelLogger.makeLog(ThisLevelID - 2, 1, "2");
+      if (LevelLogger != null) LevelLogger.makeLog(ThisLevelID - 2, 1, "2");
     }
     else
     {
@@ -1436,7 +1436,7 @@ public class StuntMain : MonoBehaviour {
       BroncePokal.SetActive(false);
       SilverPokal.SetActive(false);
       GoldPokal.SetActive(true);
-      LevelLogger.makeLog(ThisLevelID - 2, 1, "3");
+      if (LevelLogger != null) LevelLogger.makeLog(ThisLevelID - 2, 1, "3");
     }
 
     GameOverUI.SetActive(false);

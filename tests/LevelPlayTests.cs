@@ -20,14 +20,15 @@ public abstract class GameTest {
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 	}
 
-	protected static StuntMain Level(int buildIndex = 3) {
+	protected static StuntMain Level(int buildIndex = 3, bool logger = true) {
 		var main = Program.BuildLevel(buildIndex);
+		if (!logger) UnityEngine.Object.Destroy(GameObject.Find("QualatraLevelLogs"));
 		Engine.Frame(0.1f);
 		return main;
 	}
 
-	protected static StuntMain Playing() {
-		var main = Level();
+	protected static StuntMain Playing(bool logger = true) {
+		var main = Level(3, logger);
 		main.StartGame();
 		while (!main.LevelStarted) Engine.Frame(0.1f);
 		return main;
@@ -200,6 +201,14 @@ public class LevelPlayTests : GameTest {
 		Assert.Equal("You_win_1", main.SpeakerVoice.clip.name);
 		Assert.False(main.currentCar.canControl);
 		Assert.Equal(new[] { "s", "2" }, Posted("s"));
+
+		Engine.Reset();
+		PlayerPrefs.DeleteAll();
+		main = Playing(false);
+		main.Points = 100;
+		Program.Run(101, 1);
+		Assert.Equal(1, PlayerPrefs.GetInt("4"));
+		Assert.Equal("You_win_1", main.SpeakerVoice.clip.name);
 	}
 
 	[Fact]
@@ -243,6 +252,15 @@ public class LevelPlayTests : GameTest {
 		Assert.Equal("GAME OVER", main.GameText.text);
 		Assert.False(main.ContinueButton.activeInHierarchy);
 		Assert.Equal("You_lose_2", main.SpeakerVoice.clip.name);
+
+		Engine.Reset();
+		main = Playing(false);
+		Program.Run(101, 0.5f);
+		Assert.Equal("OUT OF TIME", main.GameText.text);
+		Assert.True(main.ContinueButton.activeInHierarchy);
+		Assert.Equal("You_lose_0", main.SpeakerVoice.clip.name);
+		main.Continue();
+		Assert.True(main.CountdownActive);
 	}
 
 	[Fact]
@@ -347,6 +365,7 @@ public class LevelPlayTests : GameTest {
 		foreach (var platform in new[] { RuntimePlatform.OSXEditor, RuntimePlatform.Android }) {
 			foreach (var way in ways) {
 				Engine.Reset();
+				QualatraLevelLogs.instance = null;
 				Application.platform = platform;
 				var main = Level(way.level);
 				way.leave(main);

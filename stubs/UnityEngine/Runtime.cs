@@ -89,7 +89,7 @@ namespace UnityEngine {
 	}
 
 	/// <summary>Sends nothing: the game's stats server is not rebuilt. Each request is kept in requests and done at once.</summary>
-	public class WWW {
+	public class WWW : IDisposable {
 		public static List<WWW> requests = new List<WWW>();
 		public string url;
 		public WWWForm form;
@@ -99,6 +99,7 @@ namespace UnityEngine {
 			this.form = form;
 			requests.Add(this);
 		}
+		public void Dispose() { }
 	}
 
 	public class SpaceAttribute : Attribute { public SpaceAttribute(float height) { } }
