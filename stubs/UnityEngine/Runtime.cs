@@ -6,8 +6,8 @@ using System.IO;
 using System.Linq;
 
 namespace UnityEngine {
-	public enum RuntimePlatform { OSXEditor, WindowsEditor, WindowsPlayer, MetroPlayerX86, MetroPlayerX64, MetroPlayerARM, Android, IPhonePlayer }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum RuntimePlatform { OSXEditor, WindowsEditor, MetroPlayerX86, MetroPlayerX64, MetroPlayerARM, Android, IPhonePlayer }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application {
 		public static RuntimePlatform platform = RuntimePlatform.WindowsEditor;
@@ -60,7 +60,7 @@ namespace UnityEngine {
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Ended, Canceled }
 	public struct Touch { public TouchPhase phase; }
 	public enum KeyCode { A, C, Q, S, W, UpArrow, DownArrow, RightArrow, LeftArrow }
 
@@ -93,7 +93,6 @@ namespace UnityEngine {
 		public static List<WWW> requests = new List<WWW>();
 		public string url;
 		public WWWForm form;
-		public bool isDone = true;
 		public WWW(string url, WWWForm form) {
 			this.url = url;
 			this.form = form;
