@@ -967,10 +967,6 @@ public class StuntMain : MonoBehaviour {
       ContinueButton.SetActive(false);
     }
 
-    var minutes = Mathf.FloorToInt((GameTime) / 60);
-    var seconds = Mathf.FloorToInt((GameTime) - minutes * 60);
-    var niceTime = string.Format("{0:00}:{1:00}", minutes, seconds);
-
     if (CountdownActive && !LevelStarted)
     {
       CountDownUI.SetActive(true);
