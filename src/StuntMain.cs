@@ -418,8 +418,8 @@ public class StuntMain : MonoBehaviour {
           TiltSensivity.value = PlayerPrefs.GetFloat("slidersens");
           currentCar.gyroTiltMultiplier = TiltSensivity.value * 2;
           NormalCarContol.gyroTiltMultiplier = TiltSensivity.value * 2;
-          MiniCarContol.gyroTiltMultiplier = TiltSensivity.value * 2; ;
-          MonsterTruckCarContol.gyroTiltMultiplier = TiltSensivity.value * 2; ;
+          MiniCarContol.gyroTiltMultiplier = TiltSensivity.value * 2;
+          MonsterTruckCarContol.gyroTiltMultiplier = TiltSensivity.value * 2;
         }
 
         // Values other than 1, 2 or 3 leave the controllers as set in the inspector; with no saved
@@ -474,8 +474,8 @@ public class StuntMain : MonoBehaviour {
         TiltSensivity.value = PlayerPrefs.GetFloat("slidersens");
         currentCar.gyroTiltMultiplier = TiltSensivity.value * 2;
         NormalCarContol.gyroTiltMultiplier = TiltSensivity.value * 2;
-        MiniCarContol.gyroTiltMultiplier = TiltSensivity.value * 2; ;
-        MonsterTruckCarContol.gyroTiltMultiplier = TiltSensivity.value * 2; ;
+        MiniCarContol.gyroTiltMultiplier = TiltSensivity.value * 2;
+        MonsterTruckCarContol.gyroTiltMultiplier = TiltSensivity.value * 2;
       }
 
       if (PlayerPrefs.HasKey("steering"))
@@ -1539,8 +1539,8 @@ public class StuntMain : MonoBehaviour {
       PlayerPrefs.SetFloat("slidersens", TiltSensivity.value);
       currentCar.gyroTiltMultiplier = TiltSensivity.value * 2;
       NormalCarContol.gyroTiltMultiplier = TiltSensivity.value * 2;
-      MiniCarContol.gyroTiltMultiplier = TiltSensivity.value * 2; ;
-      MonsterTruckCarContol.gyroTiltMultiplier = TiltSensivity.value * 2; ;
+      MiniCarContol.gyroTiltMultiplier = TiltSensivity.value * 2;
+      MonsterTruckCarContol.gyroTiltMultiplier = TiltSensivity.value * 2;
     }
   
   AmbientAudio.Play();
