@@ -817,7 +817,7 @@ public class StuntMain : MonoBehaviour {
       CamControl.playerCar = MonsterTruck.transform;
       currentCar = MonsterTruckCarContol;
       // Skid width per vehicle: 0.8 for the truck, 0.3 for the mini, 0.35 for the normal car.
-      SkidMarkControl.markWidth = 0.1f * 8;
+      SkidMarkControl.markWidth = 0.8f;
       CurrentType = "monstertruck";
     }
     else if (type == "monstertruck" && CurrentType == "mini")
@@ -837,7 +837,7 @@ public class StuntMain : MonoBehaviour {
       MonsterTruckCarContol.canControl = true;
       CamControl.playerCar = MonsterTruck.transform;
       currentCar = MonsterTruckCarContol;
-      SkidMarkControl.markWidth = 0.1f * 8;
+      SkidMarkControl.markWidth = 0.8f;
       CurrentType = "monstertruck";
     }
     else if (type == "mini" && CurrentType == "normal")
