@@ -237,7 +237,7 @@ public class QualatraWindowsPhoneAdapter : MonoBehaviour
 	void Update(){
 		if(ErrorReceived != null){
 			if(DebugOn){
-				Debug.Log("KCWPHA - ErrorReceived with Windows Ads: "+ErrorReceived.ToString());
+				Debug.Log("KCWPHA - ErrorReceived with Windows Ads: "+ErrorReceived);
 			}
 			ErrorReceived = null;
 			error = true;
